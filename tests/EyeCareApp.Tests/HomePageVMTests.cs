@@ -1,0 +1,47 @@
+using EyeCareApp.Helper;
+using EyeCareApp.Model;
+using EyeCareApp.ViewModel;
+using System;
+using Xunit;
+
+namespace EyeCareApp.Tests
+{
+    // J4, J5 and J9: the home page's targets; the fade itself goes through Windows' GDI.
+    public class HomePageVMTests
+    {
+        [Fact]
+        public void StartsFromTheSavedDefaultsAndNightModeSetsItsTarget()
+        {
+            SharedModel.saveFile.defultBrightness = 60;
+            SharedModel.saveFile.defultCT = 5000;
+            HomePageVM vm = new HomePageVM();
+            Assert.Equal(60, vm.brightness);
+            Assert.Equal(5000, vm.warmness);
+            Assert.True(vm.setGammaTimer.IsEnabled);
+
+            vm.setGammaTimer.Stop();
+            vm.nightModeBtnCommand.Execute(null);
+            Assert.Equal(85, vm.brightness);
+            Assert.Equal(3500, vm.warmness);
+            Assert.True(vm.setGammaTimer.IsEnabled);
+        }
+
+        [Fact]
+        public void BrightnessIsClampedToAPercentage()
+        {
+            HomePageVM vm = new HomePageVM();
+            vm.brightness = 150;
+            Assert.Equal(100, vm.brightness);
+            vm.brightness = -5;
+            Assert.Equal(0, vm.brightness);
+        }
+
+        [Fact]
+        public void ColorTemperatureRejectsNegativeAndNaN()
+        {
+            Assert.Throws<ArgumentOutOfRangeException>(() => new ColorTemperature(-1));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new ColorTemperature(double.NaN));
+            Assert.Equal(0, new ColorTemperature(0).Value);
+        }
+    }
+}
