@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.IO;
 using EyeCareApp.Model;
@@ -6,11 +7,15 @@ using Xunit;
 namespace EyeCareApp.Tests
 {
     // J17: every setter rewrites config.dat, and the next start reads it back.
+    [Collection("saveFile")]
     public class SettingsFileTests
     {
         [Fact]
         public void SavedValuesAreReadBackAndABadFileChangesNothing()
         {
+            // A HomePageVM's finalizer saves its own values: let those of other tests run first.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             SharedModel.saveFile.culture = new CultureInfo("en-US");
             SharedModel.saveFile.defultBrightness = 70;
             SharedModel.saveFile.defultCT = 4200;
@@ -33,7 +38,9 @@ namespace EyeCareApp.Tests
             byte[] whole = File.ReadAllBytes(SharedModel.filePath);
             File.WriteAllBytes(shortFile, new byte[] { whole[0], whole[1], whole[2] });
             string corruptFile = Path.GetTempFileName();
-            File.WriteAllBytes(corruptFile, new byte[] { 5, (byte)'x', (byte)'x', (byte)'-', (byte)'?', (byte)'?', 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+            byte[] unknownCulture = (byte[])whole.Clone();
+            unknownCulture[1] = (byte)'?';
+            File.WriteAllBytes(corruptFile, unknownCulture);
 
             Assert.False(loaded.DeserializeLocalData(shortFile));
             Assert.False(loaded.DeserializeLocalData(corruptFile));
