@@ -39,6 +39,8 @@ namespace EyeCareApp
             Thread.CurrentThread.CurrentUICulture = SharedModel.saveFile.culture;
             InitializeComponent();
             countdownTimer.Tick += new EventHandler(countdownTimer_Tick);
+            // However the lock closes, its timer stops with it.
+            this.Closed += (sender, e) => countdownTimer.Stop();
             countdownTimer.Interval = new TimeSpan(0, 0, 1);
             // _restTime is in minutes.
             restTime = new TimeSpan(0, _restTime, 0);
@@ -76,12 +78,12 @@ namespace EyeCareApp
                 stopRest();
             }
             // With i=1 the picture changes after 15 s, with i=2 after 30 s, and so on. The files
-            // bgN.jpg are looked up in the current working directory. When the next number is
+            // bgN.jpg are looked up in the program's own folder. When the next number is
             // missing, the sequence wraps to bg1.
             if (DateTime.Now - startTime > new TimeSpan(0, 0, 15 * i))
             {
-                img.Source = new BitmapImage(new Uri(Directory.GetCurrentDirectory() + "\\Assets\\bg" + bg_number.ToString() + ".jpg"));
-                if (File.Exists(Directory.GetCurrentDirectory() + "\\Assets\\bg" + (bg_number + 1).ToString() + ".jpg"))
+                img.Source = new BitmapImage(new Uri(AppDomain.CurrentDomain.BaseDirectory + "Assets\\bg" + bg_number.ToString() + ".jpg"));
+                if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "Assets\\bg" + (bg_number + 1).ToString() + ".jpg"))
                     bg_number++;
                 else
                     bg_number = 1;

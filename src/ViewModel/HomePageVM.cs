@@ -30,6 +30,7 @@ namespace EyeCareApp.ViewModel
                 if (value > 100) _brightness = 100;
                 else if (value < 0) _brightness = 0;
                 else _brightness = value;
+                SharedModel.saveFile.defultBrightness = _brightness;
                 NotifyPropertyChanged(new PropertyChangedEventArgs("brightness"));
             }
         }
@@ -50,6 +51,7 @@ namespace EyeCareApp.ViewModel
             set
             {
                 _warmness = value;
+                SharedModel.saveFile.defultCT = _warmness;
                 NotifyPropertyChanged(new PropertyChangedEventArgs("warmness"));
             }
         }
@@ -80,8 +82,8 @@ namespace EyeCareApp.ViewModel
             turnOffBtnCommand = new RelayCommand(param => this.turnOff());
         }
         /// <summary>
-        /// A finalizer runs on the finalizer thread whenever the GC collects, so the save happens
-        /// at no fixed time.
+        /// The setters save each change at once. A finalizer runs on the finalizer thread whenever
+        /// the GC collects, so this copy happens at no fixed time.
         /// </summary>
         ~HomePageVM()
         {
@@ -118,14 +120,14 @@ namespace EyeCareApp.ViewModel
             }
             if(warmness>currentwarmness)
             {
-                // Applies the values from before this tick's warmness step.
-                Helper.Brightness.SetBrightness(currentbrightness, currentwarmness);
+                // Applies the values after this tick's steps.
                 currentwarmness+=WarmnessChange;
+                Helper.Brightness.SetBrightness(currentbrightness, currentwarmness);
             }
             else
             {
-                Helper.Brightness.SetBrightness(currentbrightness, currentwarmness);
                 currentwarmness-=WarmnessChange;
+                Helper.Brightness.SetBrightness(currentbrightness, currentwarmness);
             }
             // The ushort subtraction is promoted to int, so a target below the current value gives
             // a negative number, not a wrap.

@@ -35,15 +35,17 @@ namespace EyeCareApp.ViewModel
         /// </summary>
         private bool detectDoesRunAtStartUp()
         {
-            RegistryKey rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+            RegistryKey rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false);
 
             Assembly assembly = Assembly.GetExecutingAssembly();
 
-            if (Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false) == null)
+            if (rk == null)
             {
                 return false;
             }
-            if ((string)Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false).GetValue(assembly.GetName().Name) != assembly.Location)
+            string value = (string)rk.GetValue(assembly.GetName().Name);
+            rk.Close();
+            if (value != assembly.Location)
             {
                 return false;
             }

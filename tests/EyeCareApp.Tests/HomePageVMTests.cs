@@ -13,6 +13,8 @@ namespace EyeCareApp.Tests
         [Fact]
         public void StartsFromTheSavedDefaultsAndNightModeSetsItsTarget()
         {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             SharedModel.saveFile.defultBrightness = 60;
             SharedModel.saveFile.defultCT = 5000;
             HomePageVM vm = new HomePageVM();
@@ -25,6 +27,12 @@ namespace EyeCareApp.Tests
             Assert.Equal(85, vm.brightness);
             Assert.Equal(3500, vm.warmness);
             Assert.True(vm.setGammaTimer.IsEnabled);
+
+            // The chosen values are in the file at once, not only when the view model is collected.
+            Assert.True(SharedModel.saveFile.DeserializeLocalData(SharedModel.filePath));
+            Assert.Equal(85, SharedModel.saveFile.defultBrightness);
+            Assert.Equal(3500, SharedModel.saveFile.defultCT);
+            GC.KeepAlive(vm);
         }
 
         [Fact]
