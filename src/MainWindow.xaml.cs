@@ -81,22 +81,22 @@ namespace EyeCareApp
                 {
                     case EyeCareApp.Pages.HomePage _:
                         {
-                            pages[0] = (Page)currentPage;
+                            pages[(int)Pages.HomePage] = currentPage;
                             break;
                         }
                     case EyeCareApp.Pages.TimerPage _:
                         {
-                            pages[1] = (Page)currentPage;
+                            pages[(int)Pages.TimerPage] = currentPage;
                             break;
                         }
                     case EyeCareApp.Pages.SettingPage _:
                         {
-                            pages[2] = (Page)currentPage;
+                            pages[(int)Pages.SettingPage] = currentPage;
                             break;
                         }
                     case EyeCareApp.Pages.AboutPage _:
                         {
-                            pages[3] = (Page)currentPage;
+                            pages[(int)Pages.AboutPage] = currentPage;
                             break;
                         }
                 }
@@ -130,7 +130,7 @@ namespace EyeCareApp
                 }
                 else
                 {
-                    currentPage = (Page)pages[currentIndex];
+                    currentPage = pages[currentIndex];
                 }
                 PageContainer.Content = this.currentPage;
             }
