@@ -111,9 +111,7 @@ namespace EyeCareApp.Helper
         {
             var gammaRamp = CreateGammaRamp(GetColorBalance(new ColorTemperature(colorTMP)), brightness);
 
-            var result = SetDeviceGammaRamp(hdc, ref gammaRamp);
-
-            return result;
+            return SetDeviceGammaRamp(hdc, ref gammaRamp);
         }
 
         public static bool SetBrightnessToDefault()
@@ -133,9 +131,7 @@ namespace EyeCareApp.Helper
                 gammaRamp.Blue[i] = (ushort)(i * 256);
             }
 
-            var result = SetDeviceGammaRamp(hdc, ref gammaRamp);
-
-            return result;
+            return SetDeviceGammaRamp(hdc, ref gammaRamp);
         }
     }
 }

@@ -105,9 +105,6 @@ namespace EyeCareApp.ViewModel
         }
         void SetGammaTimer_Tick(object sender, EventArgs e)
         {
-
-            DispatcherTimer setTimer = (DispatcherTimer)sender;
-            
             ushort BrightnessChange = 1;
             ushort WarmnessChange = 30;
             if(brightness>=currentbrightness)
