@@ -6,7 +6,7 @@ using Xunit;
 
 namespace EyeCareApp.Tests
 {
-    // J4, J5 and J9: the home page's targets; the fade itself goes through Windows' GDI.
+    // The home page's targets; the fade itself goes through Windows' GDI.
     [Collection("saveFile")]
     public class HomePageVMTests
     {

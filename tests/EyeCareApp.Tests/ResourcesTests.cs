@@ -5,7 +5,7 @@ using Xunit;
 
 namespace EyeCareApp.Tests
 {
-    // J1 and J15: the tray icon loads, and each saved culture gets its own texts.
+    // The tray icon loads, and each saved culture gets its own texts.
     public class ResourcesTests
     {
         [Fact]

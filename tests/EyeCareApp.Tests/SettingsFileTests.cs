@@ -6,7 +6,7 @@ using Xunit;
 
 namespace EyeCareApp.Tests
 {
-    // J17: every setter rewrites config.dat, and the next start reads it back.
+    // Every setter rewrites config.dat, and the next start reads it back.
     [Collection("saveFile")]
     public class SettingsFileTests
     {
