@@ -105,7 +105,7 @@ namespace EyeCareApp.Model
                     writer.Write(data._restTime);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 
             }
@@ -131,7 +131,7 @@ namespace EyeCareApp.Model
                 }
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Any failure, including an unknown culture name, returns false, and the caller
                 // then writes the defaults.
